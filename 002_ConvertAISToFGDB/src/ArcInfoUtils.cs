@@ -449,13 +449,12 @@ namespace ConvertAISToFGDB
         }
 
         /// <summary>
-        /// A ProgID lookup creates the file geodatabase factory through COM, without a direct
-        /// reference to the factory class. OpenFromFile throws if the path is not a file
-        /// geodatabase.
+        /// The file geodatabase factory is created from its class type. OpenFromFile throws if
+        /// the path is not a file geodatabase.
         /// </summary>
         private IWorkspace OpenWorkspace(string sWorkspace)
         {
-            Type factoryType = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
+            Type factoryType = typeof(ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass);
             IWorkspaceFactory workspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(factoryType);
             return workspaceFactory.OpenFromFile(sWorkspace, 0);
         }

@@ -1145,9 +1145,8 @@ namespace ConvertAISToFGDB
 		public static IWorkspace CreateFileGdbWorkspace(string path, string gdbName)
         {
             //get an object that supports the IWorkspaceFactory interface for creating new file geodatabases.
-            System.Type factoryType = System.Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
-            // The factory is made from its ProgID instead of a direct class, and must be
-            // registered on the machine.
+            System.Type factoryType = typeof(ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass);
+            // The factory is made from its class type; no ProgID or registration is needed.
             IWorkspaceFactory workspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(factoryType);
 
             //Create a new file geodatabase at the given location. The folder must exist.

@@ -2,23 +2,13 @@
 
 using System;
 using System.Windows.Forms;
-using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Catalog;
 using ESRI.ArcGIS.CatalogUI;
-using ESRI.ArcGIS.DataSourcesFile;
-using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.DataSourcesGDB;
-using ESRI.ArcGIS.DataSourcesOleDB;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
-using ESRI.ArcGIS.Geoprocessor;
-using ESRI.ArcGIS.ADF;
-using ESRI.ArcGIS.Output;
-using ESRI.ArcGIS.Geoprocessing;
-using ESRI.ArcGIS.AnalysisTools;
-using ESRI.ArcGIS.DataManagementTools;
 
 #endregion
 
