@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using Xunit;
+
+// The add-in keeps its application and the scramble setting in static fields, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace AISTools.Tests
 {
