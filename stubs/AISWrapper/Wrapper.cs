@@ -49,26 +49,23 @@ namespace AISWrapper
 
             XElement message = new XElement("Message");
             Add(message, "MMSI", Unsigned(bits, 8, 30));
+            if (type <= 3 || type >= 18)
+            {
+                // Types 1 to 3 hold the same fields as 18 and 19, four bits further on.
+                int shift = type <= 3 ? 4 : 0;
+                AddPosition(message, bits, 57 + shift, 85 + shift);
+                Add(message, "SOG", Unsigned(bits, 46 + shift, 10) / 10.0);
+                Add(message, "COG", Unsigned(bits, 112 + shift, 12) / 10.0);
+                Add(message, "Heading", Unsigned(bits, 124 + shift, 9));
+            }
+            if (type <= 3)
+            {
+                Add(message, "Status", Unsigned(bits, 38, 4));
+                double rot = Signed(bits, 42, 8);
+                Add(message, "ROT", Math.Sign(rot) * Math.Pow(rot / 4.733, 2));
+            }
             switch (type)
             {
-                case 1:
-                case 2:
-                case 3:
-                    AddPosition(message, bits, 61, 89);
-                    Add(message, "SOG", Unsigned(bits, 50, 10) / 10.0);
-                    Add(message, "COG", Unsigned(bits, 116, 12) / 10.0);
-                    Add(message, "Heading", Unsigned(bits, 128, 9));
-                    Add(message, "Status", Unsigned(bits, 38, 4));
-                    double rot = Signed(bits, 42, 8);
-                    Add(message, "ROT", Math.Sign(rot) * Math.Pow(rot / 4.733, 2));
-                    break;
-                case 18:
-                case 19:
-                    AddPosition(message, bits, 57, 85);
-                    Add(message, "SOG", Unsigned(bits, 46, 10) / 10.0);
-                    Add(message, "COG", Unsigned(bits, 112, 12) / 10.0);
-                    Add(message, "Heading", Unsigned(bits, 124, 9));
-                    break;
                 case 4:
                     AddPosition(message, bits, 79, 107);
                     Add(message, "Time", string.Format(CultureInfo.InvariantCulture, "{0:0000}-{1:00}-{2:00} {3:00}:{4:00}:{5:00}",

@@ -1,6 +1,5 @@
 // Stand-in for ESRI.ArcGIS.Catalog and ESRI.ArcGIS.CatalogUI: the catalog dialog is a plain
 // WinForms folder dialog, and OK gives the chosen folder.
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace ESRI.ArcGIS.Catalog
@@ -65,22 +64,23 @@ namespace ESRI.ArcGIS.CatalogUI
             }
         }
 
+        /// <summary>The one folder chosen, given once by Next.</summary>
         private class EnumGxObject : IEnumGxObject, IGxObject
         {
-            private readonly Queue<string> m_pNames = new Queue<string>();
+            private bool m_bGiven;
 
             public EnumGxObject(string sFullName)
             {
-                m_pNames.Enqueue(sFullName);
+                FullName = sFullName;
             }
 
             public string FullName { get; private set; }
 
             public IGxObject Next()
             {
-                if (m_pNames.Count == 0)
+                if (m_bGiven)
                     return null;
-                FullName = m_pNames.Dequeue();
+                m_bGiven = true;
                 return this;
             }
         }

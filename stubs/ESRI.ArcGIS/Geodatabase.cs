@@ -7,7 +7,6 @@ namespace ESRI.ArcGIS.Geodatabase
 {
     public enum esriFieldType
     {
-        esriFieldTypeSmallInteger = 0,
         esriFieldTypeInteger = 1,
         esriFieldTypeSingle = 2,
         esriFieldTypeDouble = 3,
@@ -49,9 +48,9 @@ namespace ESRI.ArcGIS.Geodatabase
 
     public interface IFieldEdit
     {
-        string Name { get; set; }
-        string AliasName { get; set; }
-        esriFieldType Type { get; set; }
+        string Name { set; }
+        string AliasName { set; }
+        esriFieldType Type { set; }
         string Name_2 { set; }
         string AliasName_2 { set; }
         esriFieldType Type_2 { set; }
@@ -116,7 +115,7 @@ namespace ESRI.ArcGIS.Geodatabase
 
     public interface IFeatureBuffer : IRowBuffer
     {
-        IGeometry Shape { get; set; }
+        IGeometry Shape { set; }
     }
 
     public interface ICursor

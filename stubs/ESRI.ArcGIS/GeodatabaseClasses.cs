@@ -319,7 +319,6 @@ namespace ESRI.ArcGIS.Geodatabase
 
         public IGeometry Shape
         {
-            get { return (IGeometry)Values[m_pTable.FindField(m_pTable.ShapeFieldName)]; }
             set { set_Value(m_pTable.FindField(m_pTable.ShapeFieldName), value); }
         }
 

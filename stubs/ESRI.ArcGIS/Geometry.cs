@@ -6,7 +6,6 @@ namespace ESRI.ArcGIS.Geometry
 {
     public enum esriGeometryType
     {
-        esriGeometryNull = 0,
         esriGeometryPoint = 1
     }
 
@@ -17,7 +16,6 @@ namespace ESRI.ArcGIS.Geometry
 
     public interface ISpatialReference
     {
-        string Name { get; }
         void SetDomain(double XMin, double XMax, double YMin, double YMax);
         void SetFalseOriginAndUnits(double falseX, double falseY, double xyUnits);
     }
@@ -56,8 +54,6 @@ namespace ESRI.ArcGIS.Geometry
         private double XMin, XMax, YMin, YMax;
         private double FalseX, FalseY, XYUnits;
 
-        public virtual string Name { get { return "Unknown"; } }
-
         public void SetDomain(double XMin, double XMax, double YMin, double YMax)
         {
             this.XMin = XMin;
@@ -76,7 +72,6 @@ namespace ESRI.ArcGIS.Geometry
 
     public class GeographicCoordinateSystemClass : UnknownCoordinateSystemClass, IGeographicCoordinateSystem
     {
-        public override string Name { get { return "GCS_WGS_1984"; } }
     }
 
     public interface ISpatialReferenceFactory
