@@ -67,12 +67,14 @@ namespace AISTools.Tests
                 Logs.Received(Logs.VoyageSeattle, 1325376100) + Logs.VoyagePart2,
                 Logs.Received(Logs.VoyageSeattle, 1325376150) + Logs.VoyagePart2,
                 Logs.Received(Logs.VoyagePortland, 1325376200) + Logs.VoyagePart2,
-                Logs.Received(Logs.Star, 1325376300));
+                Logs.Received(Logs.Star, 1325376300),
+                Logs.Received(Logs.VoyageTacoma, 1325376400) + Logs.VoyagePart2);
 
             Assert.Equal(new[]
             {
                 "1\t1\tSEATTLE\t70\t57\t2012-03-15 12:30:00\t2012-01-01 00:01:40\t2012-01-01 00:03:20\t366123456",
-                "2\t3\tPORTLAND\t70\t57\t2012-03-20 08:00:00\t2012-01-01 00:03:20\t\t366123456"
+                "2\t3\tPORTLAND\t70\t57\t2012-03-20 08:00:00\t2012-01-01 00:03:20\t2012-01-01 00:06:40\t366123456",
+                "3\t4\tTACOMA\t70\t57\t2012-04-02 06:00:00\t2012-01-01 00:06:40\t\t366123456"
             }, Rows(gdb, "Voyage"));
             Assert.Equal(new[] { "1", "2", "3" }, Rows(gdb, "Broadcast").Select(r => r.Split('\t')[8]));
         }
@@ -111,7 +113,7 @@ namespace AISTools.Tests
         [Fact]
         public void UnscrambleGivesTheMmsiBack()
         {
-            foreach (string mmsi in new[] { "366123456", "477553000", "338000002", "367000001", "3669945", "12345" })
+            foreach (string mmsi in new[] { "366123456", "477553000", "338000002", "367000001", "3669945", "12345", "1073741823", "12345678901", "123456789012" })
                 Assert.Equal(mmsi, MMSI.Unscramble(MMSI.Scramble(mmsi)));
             Assert.NotEqual("366123456", MMSI.Scramble("366123456"));
         }

@@ -65,6 +65,13 @@ namespace AISTools.Tests
         }
 
         [Fact]
+        public void TypeFiveCutOffAtTheEndOfAFileIsDropped()
+        {
+            string output = Filter("10", Logs.Received(Logs.Star, 1325376000), Logs.VoyageSeattle);
+            Assert.Equal(new[] { Logs.Received(Logs.Star, 1325376000) }, File.ReadAllLines(output + "10.txt"));
+        }
+
+        [Fact]
         public void BaseStationIsWrittenOncePerZone()
         {
             string output = Filter("10", Logs.Base, Logs.Tagged(Logs.Base, 1325376000));

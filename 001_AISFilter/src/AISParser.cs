@@ -63,7 +63,8 @@ namespace AISFilter
         #region Public Methods   
           /// <summary>
           /// Returns false after printing the exception and waiting for a key; any exception
-          /// outside the per-line read handler aborts the whole run, including later files.
+          /// outside the per-line read handler aborts the whole run, including later files, and
+          /// the zone files keep what was written before it.
           /// </summary>
           public bool FilterData()
         {
@@ -71,6 +72,7 @@ namespace AISFilter
             string sMessage = "";
             string sMessage2 = "";
             string sLine = "";
+            Hashtable UTMWriters = new Hashtable();
             try
             {
                 Hashtable VoyageList = new Hashtable();
@@ -78,7 +80,7 @@ namespace AISFilter
                 Hashtable BaseList = new Hashtable();
                 // Fills the area list and the per-zone MMSI lists as a side effect, so it must run
                 // before any line is classified.
-                Hashtable UTMWriters = ParseZoneList(m_sZones, ref VoyageList, ref BaseList);
+                UTMWriters = ParseZoneList(m_sZones, ref VoyageList, ref BaseList);
         
                 XmlDocument pDoc = new XmlDocument();
                 XmlElement pNode;
@@ -123,7 +125,7 @@ namespace AISFilter
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex.ToString());
-                            sLine = "";
+                            sMessage = "";
                         }
 
                         // When the sentence starts at position 0 or is absent, k is 0 or -1 and
@@ -164,9 +166,9 @@ namespace AISFilter
                         // and paired with this one; it is never classified by itself.
                         if (iMsgType == 5)
                         {
-                            // ReadLine returns null at end of stream, so a type 5 sentence on the
-                            // last line makes IndexOf throw and ends the run.
-                            string sNextLine = pSRAIS.ReadLine();
+                            // ReadLine returns null at end of stream; a type 5 sentence on the
+                            // last line is then paired with an empty line and dropped.
+                            string sNextLine = pSRAIS.ReadLine() ?? string.Empty;
                             k = sNextLine.IndexOf("!AIVDM", 0);
                             if (k <= 0)
                             {
@@ -359,12 +361,6 @@ namespace AISFilter
 
             }
 
-                // Writers are closed only on success; after an exception buffered output may not
-                // reach the zone files.
-                foreach (StreamWriter sw in UTMWriters.Values)
-                {
-                    sw.Close();
-                }
                 bReturn = true;
             }
 
@@ -374,6 +370,15 @@ namespace AISFilter
                 Console.WriteLine(sMessage);
                 Console.Read();
                 bReturn = false;
+            }
+            finally
+            {
+                // Writers are closed after an exception too, so buffered output reaches the zone
+                // files.
+                foreach (StreamWriter sw in UTMWriters.Values)
+                {
+                    sw.Close();
+                }
             }
             return bReturn;
         }

@@ -383,9 +383,9 @@ namespace ConvertAISToFGDB
             }
             catch (System.Runtime.InteropServices.COMException inerr)
             {
-                // Rethrowing this way resets the stack trace. The caller in OnClick does not catch
-                // it, so the failure aborts the rest of the loop.
-                throw inerr;
+                // Shown like the other steps' errors, so a table that is already registered does
+                // not stop the relationships, the domains or the next geodatabase.
+                MessageBox.Show(inerr.Message);
             }
             finally
             {

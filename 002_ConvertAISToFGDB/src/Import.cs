@@ -34,6 +34,7 @@ public class Import : ESRI.ArcGIS.Desktop.AddIns.Button
                     Utilities.ScrambleMMSINumbers = opts.ScrambleMMSINumbers;
                     Utilities.ImportParser2Geodatabase(ArcMap.Application, folder);
                 }
+                opts.Dispose();
             }
         }
         dlgFolder = null;

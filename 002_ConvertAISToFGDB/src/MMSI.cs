@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace ConvertAISToFGDB
 {
     /// <summary>
@@ -46,10 +48,10 @@ namespace ConvertAISToFGDB
             };
         #endregion
         /// <summary>
-        /// Lengths 7 to 9 reuse a smaller table, because index = sum % length can reach 6, 7 or 8
-        /// while the larger tables only have up to six rows. For example, length 7 with index 5
-        /// gives _scramblePattern3[1]. That row has only three entries, so the caller fills just
-        /// part of the output.
+        /// Lengths 7 to 9 join a row of the 4, 5 or 6 table with a row of the 3 table for the last
+        /// three positions, each row picked by index modulo its table's length, because
+        /// index = sum % length can reach 6, 7 or 8 while the larger tables only have up to six
+        /// rows. For example, length 7 with index 5 gives {3, 1, 4, 2} and then {7, 6, 5}.
         /// </summary>
         private static int[] GetPattern(int length, int index)
         {
@@ -59,9 +61,9 @@ namespace ConvertAISToFGDB
                 case 4: return _scramblePattern4[index];
                 case 5: return _scramblePattern5[index];
                 case 6: return _scramblePattern6[index];
-                case 7: if (index >= 4) return _scramblePattern3[index - 4]; else return _scramblePattern4[index];
-                case 8: if (index >= 5) return _scramblePattern3[index - 5]; else return _scramblePattern5[index];
-                case 9: if (index >= 6) return _scramblePattern3[index - 6]; else return _scramblePattern6[index];
+                case 7: return _scramblePattern4[index % 4].Concat(_scramblePattern3[index % 3].Select(p => p + 4)).ToArray();
+                case 8: return _scramblePattern5[index % 5].Concat(_scramblePattern3[index % 3].Select(p => p + 5)).ToArray();
+                case 9: return _scramblePattern6[index % 6].Concat(_scramblePattern3[index % 3].Select(p => p + 6)).ToArray();
             }
             // Any length outside 3 to 9 returns null, and the foreach in the callers throws on
             // null.

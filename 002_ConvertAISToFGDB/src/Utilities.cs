@@ -563,11 +563,13 @@ namespace ConvertAISToFGDB
                                             long lQueryMMSI = 0;
                                             long.TryParse(sMessageMMSI, out lQueryMMSI);
                                             pQueryFilter.WhereClause = "MMSI = " + lQueryMMSI.ToString(CultureInfo.InvariantCulture);
-                                            // Only the first matching earlier voyage row gets its
-                                            // EndTime set to the new voyage's start time, before
-                                            // the new row is inserted.
+                                            // The last matching voyage row, the one the new voyage
+                                            // follows, gets its EndTime set to the new voyage's
+                                            // start time, before the new row is inserted.
                                             ICursor pCursor = pVoyageTable.Search(pQueryFilter, false);
                                             IRow pRow = pCursor.NextRow();
+                                            for (IRow pNext = pRow; pNext != null; pNext = pCursor.NextRow())
+                                                pRow = pNext;
                                             if(pRow != null)
                                             {
                                                 pRow.set_Value(pRow.Fields.FindField("EndTime"), startTime);
@@ -880,9 +882,9 @@ namespace ConvertAISToFGDB
                 myFieldsEdit.AddField(createField("Heading", esriFieldType.esriFieldTypeSingle));
                 myFieldsEdit.AddField(createField("ROT", esriFieldType.esriFieldTypeSingle));
                 myFieldsEdit.AddField(createField("BaseDateTime", esriFieldType.esriFieldTypeDate));
-                myFieldsEdit.AddField(createField("Status", esriFieldType.esriFieldTypeSingle));
+                myFieldsEdit.AddField(createField("Status", esriFieldType.esriFieldTypeInteger));
                 myFieldsEdit.AddField(createField("VoyageID", esriFieldType.esriFieldTypeSingle));
-                myFieldsEdit.AddField(createField("MMSI", esriFieldType.esriFieldTypeSingle));
+                myFieldsEdit.AddField(createField("MMSI", esriFieldType.esriFieldTypeInteger));
                 myFieldsEdit.AddField(createField("ReceiverType", esriFieldType.esriFieldTypeString));
                 myFieldsEdit.AddField(createField("ReceiverID", esriFieldType.esriFieldTypeString));
 
@@ -996,12 +998,12 @@ namespace ConvertAISToFGDB
                 myFieldsEdit.AddField(createField("OID", esriFieldType.esriFieldTypeOID));
                 myFieldsEdit.AddField(createField("VoyageID", esriFieldType.esriFieldTypeSingle));
                 myFieldsEdit.AddField(createField("Destination", esriFieldType.esriFieldTypeString));
-                myFieldsEdit.AddField(createField("Cargo", esriFieldType.esriFieldTypeSingle));
+                myFieldsEdit.AddField(createField("Cargo", esriFieldType.esriFieldTypeInteger));
                 myFieldsEdit.AddField(createField("Draught", esriFieldType.esriFieldTypeSingle));
                 myFieldsEdit.AddField(createField("ETA", esriFieldType.esriFieldTypeDate));
                 myFieldsEdit.AddField(createField("StartTime", esriFieldType.esriFieldTypeDate));
                 myFieldsEdit.AddField(createField("EndTime", esriFieldType.esriFieldTypeDate));
-                myFieldsEdit.AddField(createField("MMSI", esriFieldType.esriFieldTypeSingle));
+                myFieldsEdit.AddField(createField("MMSI", esriFieldType.esriFieldTypeInteger));
 
                 IFieldChecker unSpecificFieldChecker = new FieldCheckerClass();
                 IEnumFieldError enumFieldError = null;
@@ -1029,11 +1031,11 @@ namespace ConvertAISToFGDB
 
                 // OID field
                 myFieldsEdit.AddField(createField("OID", esriFieldType.esriFieldTypeOID));
-                myFieldsEdit.AddField(createField("MMSI", esriFieldType.esriFieldTypeSingle));
+                myFieldsEdit.AddField(createField("MMSI", esriFieldType.esriFieldTypeInteger));
                 myFieldsEdit.AddField(createField("IMO", esriFieldType.esriFieldTypeSingle));
                 myFieldsEdit.AddField(createField("CallSign", esriFieldType.esriFieldTypeString));
                 myFieldsEdit.AddField(createField("Name", esriFieldType.esriFieldTypeString));
-                myFieldsEdit.AddField(createField("VesselType", esriFieldType.esriFieldTypeSingle));
+                myFieldsEdit.AddField(createField("VesselType", esriFieldType.esriFieldTypeInteger));
                 myFieldsEdit.AddField(createField("Length", esriFieldType.esriFieldTypeSingle));
                 myFieldsEdit.AddField(createField("Width", esriFieldType.esriFieldTypeSingle));
                 myFieldsEdit.AddField(createField("DimensionComponents", esriFieldType.esriFieldTypeString));
@@ -1064,7 +1066,7 @@ namespace ConvertAISToFGDB
 
                 // OID field
                 myFieldsEdit.AddField(createField("OID", esriFieldType.esriFieldTypeOID));
-                myFieldsEdit.AddField(createField("MMSI", esriFieldType.esriFieldTypeSingle));
+                myFieldsEdit.AddField(createField("MMSI", esriFieldType.esriFieldTypeInteger));
                 myFieldsEdit.AddField(createField("Longitude", esriFieldType.esriFieldTypeDouble));
                 myFieldsEdit.AddField(createField("Latitude", esriFieldType.esriFieldTypeDouble));
 

@@ -322,12 +322,18 @@ namespace ESRI.ArcGIS.Geodatabase
             set { set_Value(m_pTable.FindField(m_pTable.ShapeFieldName), value); }
         }
 
+        /// <summary>
+        /// Keeps the value as its field's type holds it: a date field parses text, a single field
+        /// rounds to single precision.
+        /// </summary>
         public void set_Value(int Index, object Value)
         {
             if (Index < 0 || Index >= Values.Length)
                 throw new ArgumentOutOfRangeException("Index", Index, "No such field");
             if (Value is string && m_pTable.Fields.get_Field(Index).Type == esriFieldType.esriFieldTypeDate)
                 Value = DateTime.Parse((string)Value, CultureInfo.InvariantCulture);
+            else if (Value != null && m_pTable.Fields.get_Field(Index).Type == esriFieldType.esriFieldTypeSingle)
+                Value = Convert.ToSingle(Value, CultureInfo.InvariantCulture);
             Values[Index] = Value;
         }
 
