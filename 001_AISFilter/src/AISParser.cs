@@ -17,7 +17,7 @@ namespace AISFilter
         #region Data
 
         private Areas m_pAOI = new Areas();
-        private const int m_cMsgTypeCount = 24;
+        private const int m_cStaticDataReportType = 24;
 
         private string m_sInputDirectory;
         private string m_sOutputDirectory; //Directory to write output of filtered files:\folder\filename
@@ -26,7 +26,7 @@ namespace AISFilter
         private string m_sPattern;
         #endregion
 
-        #region Assessors
+        #region Accessors
 
         public string InputDirectory
         {
@@ -91,9 +91,7 @@ namespace AISFilter
                 // For each file in the list, parse and filter, and Message Type 5
 
             string[] sFiles = Directory.GetFiles(m_sInputDirectory,m_sPattern);
-            List<string> MMSIs = new List<string>();
-            Hashtable Lastest = new Hashtable();
-            int FileCount = sFiles.Length;
+            Hashtable Latest = new Hashtable();
             // Captures the digits after "c:" in the text before the sentence, read as seconds
             // since 1970 when the decoded message has no Time.
             Regex r = new Regex(@"c:(\d+)",RegexOptions.None);
@@ -225,9 +223,9 @@ namespace AISFilter
                                         // point is inside a requested zone.
                                         if (iZone > 0)
                                         {
-                                            if (!Lastest.ContainsKey(iMMSI))
+                                            if (!Latest.ContainsKey(iMMSI))
                                             {
-                                                Lastest.Add(iMMSI, dtTime);
+                                                Latest.Add(iMMSI, dtTime);
                                                 pSW = (StreamWriter)UTMWriters[iZone];
                                                 // The full input line, including its prefix, is
                                                 // written, not only the extracted sentence.
@@ -236,7 +234,7 @@ namespace AISFilter
                                             }
                                             else
                                             {
-                                                Lastest[iMMSI] = dtTime;
+                                                Latest[iMMSI] = dtTime;
                                                 pSW = (StreamWriter)UTMWriters[iZone];
                                                 pSW.WriteLine(sMessage);
                                             }
@@ -332,7 +330,7 @@ namespace AISFilter
 
                             // Type 24 messages carry no position, so they are copied to every zone
                             // file.
-                            case m_cMsgTypeCount:
+                            case m_cStaticDataReportType:
                                 foreach (StreamWriter swUTM in UTMWriters.Values)
                                 {
                                     swUTM.WriteLine(sMessage);
@@ -461,11 +459,8 @@ namespace AISFilter
                     StreamWriter pSW = new StreamWriter(Path.ChangeExtension(m_sOutputDirectory,null) + "_Zone_" + sZone + ".txt");
                     pTable.Add(int.Parse(sZone), pSW);
 
-                  List<string> MMSIs1 = new List<string>();
-                  VoyageList.Add(int.Parse(sZone), MMSIs1);
-
-                  List<string> MMSIs2 = new List<string>();
-                  BaseList.Add(int.Parse(sZone), MMSIs2);
+                  VoyageList.Add(int.Parse(sZone), new List<string>());
+                  BaseList.Add(int.Parse(sZone), new List<string>());
 
               }
               return pTable;
