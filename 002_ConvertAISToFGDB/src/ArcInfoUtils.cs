@@ -25,8 +25,7 @@ namespace ConvertAISToFGDB
                 return;
             // OpenGXDialog joins several selections with ';'. A null return on dialog failure is
             // also caught by the empty check above.
-            String[] wsp1 = workspaces.Split(';');
-            foreach (string wsp in wsp1)
+            foreach (string wsp in workspaces.Split(';'))
             {
                 IWorkspace pWorkspace = OpenWorkspace(wsp);
                 ITable pTable;

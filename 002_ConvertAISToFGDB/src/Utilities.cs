@@ -23,7 +23,7 @@ namespace ConvertAISToFGDB
         // Specify the constants that will be used for the common names using in the output of the tool
         private const string m_cGeodatabaseName = "AISData";
         private const string m_cFeatureClassName = "AISFeatures";
-        private const string m_cVesselTabelName = "Vessel";
+        private const string m_cVesselTableName = "Vessel";
         private const string m_cVoyageTableName = "Voyage";
         private const string m_cVoyageTrack = "VoyageTrack";
         private const string m_cBaseStationName = "BaseStations";
@@ -37,18 +37,18 @@ namespace ConvertAISToFGDB
         /// m_pApplication must be set before this runs, which ImportParser2Geodatabase does. Any
         /// exception stops the remaining files and is shown in a message box, not rethrown.
         /// </summary>
-        public static void NMEAToFeatureClass(string sNMEAFile)
+        public static void NMEAToFeatureClass(string sNMEAFolder)
         {
             try
             {
                 // The "c:" tag in the line header is read as whole seconds since 1970-01-01 and is
                 // the time fallback when a decoded message has no Time element.
-                Regex reCount = new Regex(@"c:(\d+)");
+                Regex reTime = new Regex(@"c:(\d+)");
                 // The "s:" tag in the line header names the receiving station; its first character
                 // becomes ReceiverType and the rest ReceiverID.
                 Regex reStation = new Regex(@"s:(\w+)");
                 // Epoch for the "c:" seconds. For example c:90 gives 1970-01-01 00:01:30.
-                DateTime nmeaReleaseDate = new DateTime(1970, 1, 1, 0, 0, 0, 0);
+                DateTime unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, 0);
 
                 // Create the XML Document that will store all the AIS data
                 System.Xml.XmlDocument xdAIS = new System.Xml.XmlDocument();
@@ -61,7 +61,7 @@ namespace ConvertAISToFGDB
 
                 // Declare the Cursor classes
                 IFeatureCursor cInsertCursor = null;
-                ICursor cInsertStation = null;
+                ICursor cVoyageCursor = null;
                 ICursor cVesselCursor = null;
                 ICursor cBaseStationCursor = null;
 
@@ -69,7 +69,7 @@ namespace ConvertAISToFGDB
                 // Find all the text files in the NMEA directory.  For each file found, read the file to create 
                 // the feature class and tables
                 //########################################################################################################
-                string[] sFiles = Directory.GetFiles(sNMEAFile, "*.txt");
+                string[] sFiles = Directory.GetFiles(sNMEAFolder, "*.txt");
 
                 //########################################################################################################
                 // For each text file found, read the file to create the feature class and tables
@@ -77,11 +77,11 @@ namespace ConvertAISToFGDB
                 foreach(string sFile in sFiles)
                 {
                     // Step1: Create the geodatabase
-                    IWorkspace pFileGDBWorkspace = CreateFileGdbWorkspace(sNMEAFile, Path.GetFileNameWithoutExtension(sFile) + ".gdb");
+                    IWorkspace pFileGDBWorkspace = CreateFileGdbWorkspace(sNMEAFolder, Path.GetFileNameWithoutExtension(sFile) + ".gdb");
                     // Every table, counter and hashtable below is created inside the loop, so
                     // voyage IDs and vessel lists start again at 1 for each log file and database.
                     ITable pVoyageTable = CreateTable(pFileGDBWorkspace, createVoyageFields(pFileGDBWorkspace), m_cVoyageTableName);
-                    ITable pVesselTable = CreateTable(pFileGDBWorkspace, createVesselFields(pFileGDBWorkspace), m_cVesselTabelName);
+                    ITable pVesselTable = CreateTable(pFileGDBWorkspace, createVesselFields(pFileGDBWorkspace), m_cVesselTableName);
                     ITable pBaseStationTable = CreateTable(pFileGDBWorkspace, createBaseStationFields(pFileGDBWorkspace), m_cBaseStationName);
 
                     // Need to register these tables with the geodatabase to force the geodatabase to add an entry 
@@ -95,10 +95,10 @@ namespace ConvertAISToFGDB
 
                     // Create the Support Tables and Relationship Class
                     clsSupportTables pSupportClasses = new clsSupportTables(pFileGDBWorkspace);
-                    ITable pSAReceiver = pSupportClasses.AddSupportTables();
+                    ITable pUnitsTable = pSupportClasses.AddSupportTables();
                     // The support table is registered like the others; the relationship class is
                     // built only after all rows are written.
-                    RegisterWithGeodatabase(pSAReceiver, "OID");
+                    RegisterWithGeodatabase(pUnitsTable, "OID");
 
                     // Get the insert cursor in order to insert the features
                     cInsertCursor = pFeatureClass.Insert(true);
@@ -174,10 +174,9 @@ namespace ConvertAISToFGDB
                             }
 
                             // Get the supporting fields
-                            Match match = reCount.Match(sHeader);
-                            // Groups.Count is 2 whenever the pattern exists in the regex, even on
-                            // a failed match, so a line without "c:" reaches int.Parse on an empty
-                            // string and the empty catch keeps receiverTime at 0.
+                            Match match = reTime.Match(sHeader);
+                            // A failed match has only the whole-match group, so a line without
+                            // "c:" keeps receiverTime at 0.
                             if (match.Groups.Count > 1)
                             {
                                 try
@@ -260,8 +259,8 @@ namespace ConvertAISToFGDB
                                                 // Scrambling happens before any key or row is built,
                                                 // so all tables of this database hold only the
                                                 // scrambled number.
-                                                string realMMSI = MMSI.Scramble(xeElement.InnerText);
-                                                AISMessage.MMSI = int.Parse(realMMSI);
+                                                string scrambledMMSI = MMSI.Scramble(xeElement.InnerText);
+                                                AISMessage.MMSI = int.Parse(scrambledMMSI);
                                             }
                                             else
                                             {
@@ -298,7 +297,7 @@ namespace ConvertAISToFGDB
                                         // neither, the time is 1970-01-01 00:00:00.
                                         if (xeElement == null)
                                         {
-                                            AISMessage.MessageTime = nmeaReleaseDate.AddSeconds(receiverTime);
+                                            AISMessage.MessageTime = unixEpoch.AddSeconds(receiverTime);
                                         }
                                         else
                                         {
@@ -387,8 +386,8 @@ namespace ConvertAISToFGDB
                                             // The MMSI, Longitude and Latitude elements are used
                                             // without null checks, so a decoded station report
                                             // lacking one of them throws and ends the run.
-                                            string realMMSI = MMSI.Scramble(xeElement.InnerText);
-                                            pRowBuffer.set_Value(pRowBuffer.Fields.FindField("MMSI"), int.Parse(realMMSI));
+                                            string scrambledMMSI = MMSI.Scramble(xeElement.InnerText);
+                                            pRowBuffer.set_Value(pRowBuffer.Fields.FindField("MMSI"), int.Parse(scrambledMMSI));
                                         }
                                         else
                                         {
@@ -437,7 +436,7 @@ namespace ConvertAISToFGDB
                                         // If the time doesn't exist in the Type 5 Message, we can get it using the start time
                                         else if (receiverTime > 0)
                                         {
-                                            startTime = nmeaReleaseDate.AddSeconds(receiverTime);
+                                            startTime = unixEpoch.AddSeconds(receiverTime);
                                         }
 
                                         // Get the destination for the ship
@@ -583,7 +582,7 @@ namespace ConvertAISToFGDB
                                             // As with base stations, a new insert cursor is opened
                                             // per voyage row and only the last one is flushed at
                                             // the end.
-                                            cInsertStation = pVoyageTable.Insert(false);
+                                            cVoyageCursor = pVoyageTable.Insert(false);
                                             pRowBuffer = pVoyageTable.CreateRowBuffer();
 
                                             // Find the voyage ID based on the MMSI stored in the collection
@@ -602,8 +601,8 @@ namespace ConvertAISToFGDB
                                             {
                                                 // The MMSI column is left empty when the scrambled
                                                 // or plain text is not a valid int.
-                                                string realMMSI = MMSI.Scramble(xeElement.InnerText);
-                                                if (int.TryParse(realMMSI, out iNum))
+                                                string scrambledMMSI = MMSI.Scramble(xeElement.InnerText);
+                                                if (int.TryParse(scrambledMMSI, out iNum))
                                                 {
                                                     pRowBuffer.set_Value(pRowBuffer.Fields.FindField("MMSI"), iNum);
                                                 }
@@ -648,7 +647,7 @@ namespace ConvertAISToFGDB
                                             {
                                                 pRowBuffer.set_Value(pRowBuffer.Fields.FindField("Cargo"), iNum);
                                             }
-                                            cInsertStation.InsertRow(pRowBuffer);
+                                            cVoyageCursor.InsertRow(pRowBuffer);
                                         }
                                         //=========================================================================
 
@@ -683,8 +682,8 @@ namespace ConvertAISToFGDB
                                             // written only without scrambling.
                                             if (ScrambleMMSINumbers == true)
                                             {
-                                                string realMMSI = MMSI.Scramble(xeElement.InnerText);
-                                                if (int.TryParse(realMMSI, out iNum))
+                                                string scrambledMMSI = MMSI.Scramble(xeElement.InnerText);
+                                                if (int.TryParse(scrambledMMSI, out iNum))
                                                 {
                                                     pRowBuffer.set_Value(pRowBuffer.Fields.FindField("MMSI"), iNum);
                                                 }
@@ -753,7 +752,7 @@ namespace ConvertAISToFGDB
                             }
 
                             // Update the progress bar by % change
-                            double dPercentage = ((double)reader.BaseStream.Position / (double)iTotalLength * 100);
+                            double dPercentage = ((double)reader.BaseStream.Position / iTotalLength * 100);
                             if (dPercentage > m_pApplication.StatusBar.ProgressBar.Position + 1)
                                 m_pApplication.StatusBar.StepProgressBar();
                         }
@@ -761,8 +760,8 @@ namespace ConvertAISToFGDB
                         // flush the last cursors to complete the insert statements
                         if (cInsertCursor != null)
                             cInsertCursor.Flush();
-                        if (cInsertStation != null)
-                            cInsertStation.Flush();
+                        if (cVoyageCursor != null)
+                            cVoyageCursor.Flush();
                         if (cVesselCursor != null)
                             cVesselCursor.Flush();
                         if (cBaseStationCursor != null)

@@ -1,4 +1,4 @@
-#region Interferences
+#region References
 
 using System;
 using System.Windows.Forms;
